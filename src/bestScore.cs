@@ -1,0 +1,74 @@
+using UnityEngine;
+using System.IO;
+using UnityEngine.UI;
+
+public class bestScore : MonoBehaviour
+{
+    public GameObject Player;
+    private string score;
+    public Text txtScore;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+        
+        string filepath = Application.persistentDataPath + "\\bestScore.brt";
+        string filepath2 = Application.persistentDataPath + "\\diamonds.brt";
+        // Either file may be missing on first launch; the label and diamond count then keep their
+        // current values.
+        if (File.Exists(filepath))
+        {
+            score = File.ReadAllText(filepath);
+            txtScore.text = "BEST SCORE\r\n" + score;
+        }
+
+        if(File.Exists(filepath2))
+        {
+            // The file must hold a plain integer; Convert.ToInt32 throws on anything else.
+            GameStatics.diamonds = System.Convert.ToInt32(File.ReadAllText(filepath2));
+        }
+
+
+
+    }
+
+    public void  SaveScore()
+    {
+        string filepath = Application.persistentDataPath + "\\bestScore.brt";
+        string filepath2 = Application.persistentDataPath + "\\diamonds.brt";
+        if (File.Exists(filepath))
+        {
+            score = File.ReadAllText(filepath);
+            // The label shows the stored best from before this round.
+            txtScore.text = "Best " + score;
+            // Overwrites only when this round beats the stored best.
+            if (System.Convert.ToInt64(score) < Player.GetComponent<ColisionManager>().score)
+            {
+                File.WriteAllText(filepath, Player.GetComponent<ColisionManager>().score.ToString());
+            }
+
+        }
+        else
+        {
+            
+            File.WriteAllText(filepath, Player.GetComponent<ColisionManager>().score.ToString());
+        }
+
+        // Diamonds are written in both branches, as the current running total.
+        if (File.Exists(filepath2))
+        {
+            score = File.ReadAllText(filepath2);
+            File.WriteAllText(filepath2, GameStatics.diamonds.ToString());
+            
+        }
+        else
+        {
+
+            File.WriteAllText(filepath2, GameStatics.diamonds.ToString());
+        }
+    }
+
+    void Update()
+    {
+    }
+}

@@ -176,6 +176,15 @@ public class ColisionManager : MonoBehaviour
     void Update()
     {
         txtDiamonds.text = GameStatics.diamonds.ToString();
+        // With AutoReset off, Enabled returns to false after firing, so while gameEnabled stays
+        // true this re-arms the countdown and resets the two-minute clock, before it is read below.
+        if (countdown.Enabled == false && GameStatics.gameEnabled == true)
+        {
+            countdown.Start();
+            timeStarded = System.DateTime.Now;
+            timeStarded = timeStarded.AddMinutes(2);
+        }
+
         // Time left until timeStarded; 120 s left gives GameSpeed 1, 0 s gives 3.4.
         TimeSpan timeSpan = timeStarded - System.DateTime.Now;
         float time = timeSpan.Minutes * 60 + timeSpan.Seconds;
@@ -213,15 +222,6 @@ public class ColisionManager : MonoBehaviour
         if (timer.Enabled == false && GameStatics.gameEnabled == true)
         {
             timer.Start();
-        }
-
-        // With AutoReset off, Enabled returns to false after firing, so while gameEnabled stays
-        // true this re-arms the countdown and resets the two-minute clock.
-        if (countdown.Enabled == false && GameStatics.gameEnabled == true)
-        {
-            countdown.Start();
-            timeStarded = System.DateTime.Now;
-            timeStarded = timeStarded.AddMinutes(2);
         }
 
 

@@ -12,8 +12,8 @@ public class bestScore : MonoBehaviour
     {
 
         
-        string filepath = Application.persistentDataPath + "\\bestScore.brt";
-        string filepath2 = Application.persistentDataPath + "\\diamonds.brt";
+        string filepath = Path.Combine(Application.persistentDataPath, "bestScore.brt");
+        string filepath2 = Path.Combine(Application.persistentDataPath, "diamonds.brt");
         // Either file may be missing on first launch; the label and diamond count then keep their
         // current values.
         if (File.Exists(filepath))
@@ -34,8 +34,8 @@ public class bestScore : MonoBehaviour
 
     public void  SaveScore()
     {
-        string filepath = Application.persistentDataPath + "\\bestScore.brt";
-        string filepath2 = Application.persistentDataPath + "\\diamonds.brt";
+        string filepath = Path.Combine(Application.persistentDataPath, "bestScore.brt");
+        string filepath2 = Path.Combine(Application.persistentDataPath, "diamonds.brt");
         if (File.Exists(filepath))
         {
             score = File.ReadAllText(filepath);

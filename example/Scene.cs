@@ -133,7 +133,8 @@ public class Scene
                 best.SaveScore();
                 return true;
             case "wait":
-                for (float waited = 0; waited < float.Parse(argument); waited += FrameTime)
+                float seconds = float.Parse(argument);
+                for (float waited = 0; waited < seconds; waited += FrameTime)
                 {
                     Frame();
                 }

@@ -90,11 +90,6 @@ public class Scene
         }
     }
 
-    static object Field(object target, string field)
-    {
-        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
     /// <summary>One frame of about 20 ms of real time.</summary>
     public void Frame()
     {
@@ -151,11 +146,11 @@ public class Scene
     public string Describe()
     {
         SpriteRenderer renderer = player.GetComponent<SpriteRenderer>();
-        return string.Format("time {0} | hp {1} | score {2} | x{3} | combo \"{4}\" | diamonds {5} | best \"{6}\" | paused {7} | timeScale {8:F2} | play: skins {9} menu {10} pause {11} message {12} | sprite {13} {14} | camera {15} | +N copies {16} | banner {17} interstitial {18} video {19}",
+        return string.Format("time {0} | hp {1} | score {2} | x{3} | combo \"{4}\" | diamonds {5} | best \"{6}\" | paused {7} | timeScale {8:F2} | play: skins {9} menu {10} pause {11} message {12} | sprite {13} {14} | camera {15} | +N copies {16} | banner {17} interstitials shown {18} video {19}",
             player.txtTime.text, player.hp, player.score, player.multipler, Escape(player.txtCombo.text), GameStatics.diamonds,
             Escape(best.txtScore.text), GameStatics.paused, Time.timeScale, skinPanel.GetBool("play"), mainMenu.GetBool("play"),
             pauseMenu.GetBool("play"), messageBox.GetBool("play"), renderer.sprite == null ? "none" : renderer.sprite.name, renderer.color,
-            Camera.main.backgroundColor, PlusCopies(), ads.bannerView.shown, ((InterstitialAd)Field(ads, "interstitial")).shown,
+            Camera.main.backgroundColor, PlusCopies(), ads.bannerView.shown, InterstitialAd.shown,
             ads.rewardBasedVideo.IsLoaded());
     }
 

@@ -147,6 +147,8 @@ public class admob : MonoBehaviour
         if (this.interstitial.IsLoaded())
         {
             this.interstitial.Show();
+            // A shown interstitial cannot be shown again, so the next one is requested at once.
+            RequestInterstitial();
         }
         else
         {

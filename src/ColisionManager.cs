@@ -56,6 +56,13 @@ public class ColisionManager : MonoBehaviour
         timer.Elapsed += Timer_Elapsed;
     }
 
+    // Released with the scene, else the timers keep firing on the thread pool.
+    private void OnDestroy()
+    {
+        timer.Dispose();
+        countdown.Dispose();
+    }
+
     private void Countdown_Elapsed(object sender, ElapsedEventArgs e)
     {
         hp = 0;
@@ -135,7 +142,7 @@ public class ColisionManager : MonoBehaviour
                 GetComponent<SpriteRenderer>().color = myColor;
                 multipler = multipler + 1;
 
-                System.Random random2 = new System.Random();
+                System.Random random2 = random;
                 int index2 = random2.Next(0, colors.Count);
                 Color myColor2 = new Color();
                 ColorUtility.TryParseHtmlString(colors[index2], out myColor2);

@@ -40,8 +40,8 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
+        public static int shown;
         bool loaded;
-        public bool shown;
 
         public InterstitialAd(string adUnitId) { }
         public void LoadAd(AdRequest request) { loaded = true; }
@@ -49,7 +49,7 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            shown = shown || loaded;
+            if (loaded) shown++;
             loaded = false;
         }
     }

@@ -15,6 +15,7 @@ public class JobTests : IDisposable
     {
         GameStatics.paused = false;
         GameStatics.diamonds = 0;
+        InterstitialAd.shown = 0;
         Time.timeScale = 1;
         Application.persistentDataPath = data;
     }
@@ -49,7 +50,7 @@ public class JobTests : IDisposable
         Assert.Equal(AdPosition.Top, scene.ads.bannerView.position);
         Assert.True(scene.ads.rewardBasedVideo.IsLoaded());
         scene.ads.ShowInterstitial();
-        Assert.Contains("interstitial True", scene.Describe());
+        Assert.Equal(1, InterstitialAd.shown);
     }
 
     [Fact]
@@ -130,9 +131,12 @@ public class JobTests : IDisposable
         Assert.True(GameStatics.paused);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("00  00", scene.player.txtTime.text);
-        Assert.Contains("interstitial True", scene.Describe());
+        Assert.Equal(1, InterstitialAd.shown);
         Assert.True(scene.pauseMenu.GetBool("play"));
         Assert.True(scene.messageBox.GetBool("play"));
+        Play("video", "wait 1.2", "red", "red", "red", "red", "red");
+        Assert.True(GameStatics.paused);
+        Assert.Equal(2, InterstitialAd.shown);
     }
 
     [Fact]

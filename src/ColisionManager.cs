@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class ColisionManager : MonoBehaviour
 {
     public Text txtTime, txtCombo;
-    public int intCombo = new int();
+    public int intCombo = 0;
     public GameObject plusPlus;
     public GameObject chargeParticle;
     /// <summary>
@@ -97,7 +97,7 @@ public class ColisionManager : MonoBehaviour
         {
             GameStatics.diamonds = GameStatics.diamonds + 1;
             intCombo = intCombo + 1;
-            switch ((intCombo))
+            switch (intCombo)
             {
                 case 1:
                     txtCombo.text = "Good \n\r x1";
@@ -142,8 +142,7 @@ public class ColisionManager : MonoBehaviour
                 GetComponent<SpriteRenderer>().color = myColor;
                 multipler = multipler + 1;
 
-                System.Random random2 = random;
-                int index2 = random2.Next(0, colors.Count);
+                int index2 = random.Next(0, colors.Count);
                 Color myColor2 = new Color();
                 ColorUtility.TryParseHtmlString(colors[index2], out myColor2);
                 Camera.main.backgroundColor = myColor2;
@@ -188,8 +187,7 @@ public class ColisionManager : MonoBehaviour
         if (countdown.Enabled == false && GameStatics.gameEnabled == true)
         {
             countdown.Start();
-            timeStarded = System.DateTime.Now;
-            timeStarded = timeStarded.AddMinutes(2);
+            timeStarded = System.DateTime.Now.AddMinutes(2);
         }
 
         // Time left until timeStarded; 120 s left gives GameSpeed 1, 0 s gives 3.4.

@@ -36,7 +36,7 @@ public class ColisionManager : MonoBehaviour
     private Timer timer = new Timer(4000);
     public ParticleSystem GreenBools, RedBools;
 
-    private DateTime timeStarded;
+    private DateTime roundEnd;
     public Text txtDiamonds;
 
     // Start is called before the first frame update
@@ -136,16 +136,16 @@ public class ColisionManager : MonoBehaviour
             if (score > 9 && 1 + score / (10 * multipler * multipler) >= 2)
             {
                 System.Random random = new System.Random();
-                int index = random.Next(0, ballcolors.Count);
-                Color myColor = new Color();
-                ColorUtility.TryParseHtmlString(ballcolors[index], out myColor);
-                GetComponent<SpriteRenderer>().color = myColor;
+                int ballColorIndex = random.Next(0, ballcolors.Count);
+                Color ballColor = new Color();
+                ColorUtility.TryParseHtmlString(ballcolors[ballColorIndex], out ballColor);
+                GetComponent<SpriteRenderer>().color = ballColor;
                 multipler = multipler + 1;
 
-                int index2 = random.Next(0, colors.Count);
-                Color myColor2 = new Color();
-                ColorUtility.TryParseHtmlString(colors[index2], out myColor2);
-                Camera.main.backgroundColor = myColor2;
+                int backgroundIndex = random.Next(0, colors.Count);
+                Color backgroundColor = new Color();
+                ColorUtility.TryParseHtmlString(colors[backgroundIndex], out backgroundColor);
+                Camera.main.backgroundColor = backgroundColor;
 
             }
 
@@ -172,10 +172,10 @@ public class ColisionManager : MonoBehaviour
     }
     IEnumerator SpawnScorePlusPlus()
     {
-        GameObject tree = Instantiate(plusPlus, transform.position, transform.rotation);
+        GameObject plusCopy = Instantiate(plusPlus, transform.position, transform.rotation);
         GameObject particle = Instantiate(chargeParticle, transform.position, transform.rotation, transform);
         yield return new WaitForSeconds(0.5f);
-        Destroy(tree);
+        Destroy(plusCopy);
         Destroy(particle);
     }
     // Update is called once per frame
@@ -187,17 +187,17 @@ public class ColisionManager : MonoBehaviour
         if (countdown.Enabled == false && GameStatics.gameEnabled == true)
         {
             countdown.Start();
-            timeStarded = System.DateTime.Now.AddMinutes(2);
+            roundEnd = System.DateTime.Now.AddMinutes(2);
         }
 
-        // Time left until timeStarded; 120 s left gives GameSpeed 1, 0 s gives 3.4.
-        TimeSpan timeSpan = timeStarded - System.DateTime.Now;
+        // Time left until roundEnd; 120 s left gives GameSpeed 1, 0 s gives 3.4.
+        TimeSpan timeSpan = roundEnd - System.DateTime.Now;
         float time = timeSpan.Minutes * 60 + timeSpan.Seconds;
         GameStatics.GameSpeed = 1f + (120f - time) * 2f / 100f;
         if (!GameStatics.paused)
         {
-            txtTime.text = (timeStarded - System.DateTime.Now).Minutes.ToString("00");
-            txtTime.text += "  " + (timeStarded - System.DateTime.Now).Seconds.ToString("00");
+            txtTime.text = (roundEnd - System.DateTime.Now).Minutes.ToString("00");
+            txtTime.text += "  " + (roundEnd - System.DateTime.Now).Seconds.ToString("00");
         }
         else
         {

@@ -12,20 +12,20 @@ public class bestScore : MonoBehaviour
     {
 
         
-        string filepath = Path.Combine(Application.persistentDataPath, "bestScore.brt");
-        string filepath2 = Path.Combine(Application.persistentDataPath, "diamonds.brt");
+        string bestScorePath = Path.Combine(Application.persistentDataPath, "bestScore.brt");
+        string diamondsPath = Path.Combine(Application.persistentDataPath, "diamonds.brt");
         // Either file may be missing on first launch; the label and diamond count then keep their
         // current values.
-        if (File.Exists(filepath))
+        if (File.Exists(bestScorePath))
         {
-            score = File.ReadAllText(filepath);
+            score = File.ReadAllText(bestScorePath);
             txtScore.text = "BEST SCORE\r\n" + score;
         }
 
-        if(File.Exists(filepath2))
+        if(File.Exists(diamondsPath))
         {
             // The file must hold a plain integer; Convert.ToInt32 throws on anything else.
-            GameStatics.diamonds = System.Convert.ToInt32(File.ReadAllText(filepath2));
+            GameStatics.diamonds = System.Convert.ToInt32(File.ReadAllText(diamondsPath));
         }
 
 
@@ -34,37 +34,37 @@ public class bestScore : MonoBehaviour
 
     public void  SaveScore()
     {
-        string filepath = Path.Combine(Application.persistentDataPath, "bestScore.brt");
-        string filepath2 = Path.Combine(Application.persistentDataPath, "diamonds.brt");
-        if (File.Exists(filepath))
+        string bestScorePath = Path.Combine(Application.persistentDataPath, "bestScore.brt");
+        string diamondsPath = Path.Combine(Application.persistentDataPath, "diamonds.brt");
+        if (File.Exists(bestScorePath))
         {
-            score = File.ReadAllText(filepath);
+            score = File.ReadAllText(bestScorePath);
             // The label shows the stored best from before this round.
             txtScore.text = "Best " + score;
             // Overwrites only when this round beats the stored best.
             if (System.Convert.ToInt64(score) < Player.GetComponent<ColisionManager>().score)
             {
-                File.WriteAllText(filepath, Player.GetComponent<ColisionManager>().score.ToString());
+                File.WriteAllText(bestScorePath, Player.GetComponent<ColisionManager>().score.ToString());
             }
 
         }
         else
         {
             
-            File.WriteAllText(filepath, Player.GetComponent<ColisionManager>().score.ToString());
+            File.WriteAllText(bestScorePath, Player.GetComponent<ColisionManager>().score.ToString());
         }
 
         // Diamonds are written in both branches, as the current running total.
-        if (File.Exists(filepath2))
+        if (File.Exists(diamondsPath))
         {
-            score = File.ReadAllText(filepath2);
-            File.WriteAllText(filepath2, GameStatics.diamonds.ToString());
+            score = File.ReadAllText(diamondsPath);
+            File.WriteAllText(diamondsPath, GameStatics.diamonds.ToString());
             
         }
         else
         {
 
-            File.WriteAllText(filepath2, GameStatics.diamonds.ToString());
+            File.WriteAllText(diamondsPath, GameStatics.diamonds.ToString());
         }
     }
 
